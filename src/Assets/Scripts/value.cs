@@ -1,0 +1,9 @@
+namespace Assets.Scripts
+{
+    /// <summary>
+    /// Declares no members.
+    /// </summary>
+    internal class value
+    {
+    }
+}
