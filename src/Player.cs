@@ -637,21 +637,21 @@ public class Player : MonoBehaviour {
         {
             fireDam = fireDam * 2;
         }
-        // The enemy element comes from the Enemy found in Start, not from the enemy that caused
-        // the hit, and totDam keeps its old value if enemyType is outside 0-3.
-        if (enemy.enemyType == 0)
+        // The enemy element is the scene's, set in Start, and totDam keeps its old value if
+        // enemyType is outside 0-3.
+        if (enemyType == 0)
         {//enemy fire attack
             totDam = dmg + fireDam;
         }
-        if (enemy.enemyType == 1)
+        if (enemyType == 1)
         {//enemy earth attack
             totDam = dmg + earthDam;
         }
-        if (enemy.enemyType == 2)
+        if (enemyType == 2)
         {//enemy wind attack
             totDam = dmg + windDam;
         }
-        if (enemy.enemyType == 3)
+        if (enemyType == 3)
         {//enemy water attack
             totDam = dmg + waterDam;
         }

@@ -64,7 +64,7 @@ static class Build
         Transform firePoint = On(Object("firePoint", g.transform, x: 0.6f)).transform;
         var p = Add<Player>(g, p =>
         {
-            p.playerMask = 1;
+            p.playerMask = 1; p.jumpSound = Clip(0.1f);
             p.FireAura = Object("FireAura", g.transform); p.EarthAura = Object("EarthAura", g.transform);
             p.WindAura = Object("WindAura", g.transform); p.WaterAura = Object("WaterAura", g.transform);
         });
