@@ -22,10 +22,7 @@ public class playerSWAttack : MonoBehaviour {
 		attackTrigger.enabled = false;
 		}
 	
-	/// <summary>
-	/// Unity only calls the message named Update, with an upper-case U.
-	/// </summary>
-	void update()
+	void Update()
 	{
 
 

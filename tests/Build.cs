@@ -78,6 +78,24 @@ static class Build
         return p;
     }
 
+    /// <summary>An enemy or boss with its body, sprite, sound, flash animation, solid collider and prefabs.</summary>
+    public static BoxCollider2D Foe<T>(string tag = "Enemy", float x = 1, Action<T> set = null) where T : MonoBehaviour, new()
+    {
+        GameObject g = Object(typeof(T).Name, tag: tag, x: x, y: 0.5f);
+        g.layer = EnemyLayer;
+        Add<Rigidbody2D>(g); Add<SpriteRenderer>(g); Add<AudioSource>(g); Add<Animation>(g); Add<Animator>(g);
+        var col = Add<BoxCollider2D>(g);
+        Add<T>(g, c =>
+        {
+            typeof(T).GetField("DeathParticle")?.SetValue(c, Engine.Prefab("DeathParticle"));
+            typeof(T).GetField("portal")?.SetValue(c, Engine.Prefab("portal"));
+            typeof(T).GetField("deathSound")?.SetValue(c, Clip(0.5f));
+            set?.Invoke(c);
+        });
+        On(g);
+        return col;
+    }
+
     /// <summary>A projectile prefab: a Bullet with its body and trigger collider.</summary>
     public static GameObject Projectile(string name, float speed = 5)
     {

@@ -80,20 +80,11 @@ public class PlayerTests
         Assert.Equal(0, p.GetComponent<Rigidbody2D>().velocity.y);
     }
 
-    static Collider2D Foe<T>(int level, string tag) where T : MonoBehaviour, new()
-    {
-        GameObject g = Build.Object(typeof(T).Name, tag: tag, x: 1, y: 0.5f);
-        g.layer = Build.EnemyLayer;
-        Build.Add<Rigidbody2D>(g); Build.Add<SpriteRenderer>(g); Build.Add<AudioSource>(g); Build.Add<BoxCollider2D>(g);
-        Build.Add<T>(g);
-        return Build.On(g).GetComponent<BoxCollider2D>();
-    }
-
     [Fact]
     public void EnemyContactHurtsAndKnocksBackForTheInvincibleTime()
     {
         Player p = Scene(2);
-        Engine.Touch(Foe<Enemy>(2, "Enemy"), Body(p));
+        Engine.Touch(Build.Foe<Enemy>(), Body(p));
         Assert.Equal(180, p.currentHealth);
         Assert.Equal(180, PlayerPrefs.GetInt("CurrentHealth"));
         Assert.True(PlayerPrefs.GetInt("BeenHit") > 0);
@@ -110,7 +101,7 @@ public class PlayerTests
     public void BossContactHurtsMore()
     {
         Player p = Scene(6);
-        Engine.Touch(Body(p), Foe<Boss>(6, "Untagged"));
+        Engine.Touch(Body(p), Build.Foe<Boss>("Untagged"));
         Assert.Equal(175, p.currentHealth);
     }
 
