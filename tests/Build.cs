@@ -74,6 +74,7 @@ static class Build
             m.rangerArrow = Projectile("rangerArrow"); m.fireball = Projectile("fireball"); m.rock = Projectile("rock");
             m.whirlwind = Projectile("whirlwind"); m.iceStar = Projectile("iceStar");
         });
+        foreach (Transform child in g.GetComponentsInChildren<Transform>()) child.gameObject.layer = PlayerLayer;
         On(g);
         return p;
     }

@@ -14,8 +14,10 @@ namespace UnityEngine
 
         public static implicit operator bool(Object o) => o is not null && !o.destroyed;
 
-        public static T FindObjectOfType<T>() where T : Object =>
-            Engine.SceneObjects().SelectMany(g => g.components).OfType<T>().FirstOrDefault();
+        public static T FindObjectOfType<T>() where T : Object => FindObjectsOfType<T>().FirstOrDefault();
+
+        public static T[] FindObjectsOfType<T>() where T : Object =>
+            Engine.SceneObjects().SelectMany(g => g.components).OfType<T>().ToArray();
 
         public static void Destroy(Object obj, float t = 0) => Engine.Destroy(obj, t);
 
