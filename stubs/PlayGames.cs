@@ -11,7 +11,6 @@ namespace GooglePlayGames
     public class PlayGamesPlatform : ISocialPlatform, ILocalUser
     {
         public readonly PlayGamesRecords records = new PlayGamesRecords();
-        public bool authenticated { get; private set; }
 
         /// <summary>Makes this service Social's active platform; the same one while it stays active.</summary>
         public static PlayGamesPlatform Activate()
@@ -22,11 +21,8 @@ namespace GooglePlayGames
 
         public ILocalUser localUser => this;
 
-        public void Authenticate(Action<bool> callback)
-        {
-            authenticated = true;
-            callback(true);
-        }
+        /// <summary>Signs the local player in at once.</summary>
+        public void Authenticate(Action<bool> callback) => callback(true);
 
         public void ReportScore(long score, string board, Action<bool> callback)
         {

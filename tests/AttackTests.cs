@@ -14,6 +14,14 @@ public class AttackTests
 
     static Collider2D Swing(Player p) => p.GetComponent<playerMeleeAttack>().attackTrigger;
 
+    /// <summary>Presses attack for a frame and returns the projectile it spawned.</summary>
+    static GameObject Cast(Player p, string prefab)
+    {
+        p.GetComponent<playerMeleeAttack>().startAttack(1);
+        Engine.Run(1);
+        return GameObject.Find(prefab + "(Clone)");
+    }
+
     [Fact]
     public void KnightAttackDamagesAnEnemyThroughTheTrigger()
     {
@@ -65,9 +73,7 @@ public class AttackTests
     public void MageCastsTheProjectileOfItsElementAtTheFirePoint()
     {
         Player p = Scene(10);
-        p.GetComponent<playerMeleeAttack>().startAttack(1);
-        Engine.Run(1);
-        GameObject shot = GameObject.Find("whirlwind(Clone)");
+        GameObject shot = Cast(p, "whirlwind");
         Assert.NotNull(shot);
         Assert.Null(GameObject.Find("fireball(Clone)"));
         Assert.Equal(0.6f, shot.transform.position.x, 4);
@@ -81,9 +87,8 @@ public class AttackTests
         var turret = Build.Foe<turretAI>("Turret", -3, t => t.target = p.transform);
         p.StartMoving(-1);
         Engine.Run(2);
-        p.GetComponent<playerMeleeAttack>().startAttack(1);
-        Engine.Run(2);
-        GameObject arrow = GameObject.Find("rangerArrow(Clone)");
+        GameObject arrow = Cast(p, "rangerArrow");
+        Engine.Run(1);
         Assert.Equal(-5, arrow.GetComponent<Rigidbody2D>().velocity.x);
         Assert.Equal(-0.6f, arrow.transform.position.x, 4);
 
@@ -96,10 +101,7 @@ public class AttackTests
     [Fact]
     public void BulletPassesTriggersAndGoesOnASolidCollider()
     {
-        Player p = Scene(4);
-        p.GetComponent<playerMeleeAttack>().startAttack(1);
-        Engine.Run(1);
-        GameObject arrow = GameObject.Find("rangerArrow(Clone)");
+        GameObject arrow = Cast(Scene(4), "rangerArrow");
         var zone = Build.Add<BoxCollider2D>(Build.On(Build.Object("zone")), c => c.isTrigger = true);
         Engine.Touch(arrow.GetComponent<Collider2D>(), zone);
         Engine.Run(1);
