@@ -25,12 +25,12 @@ public class Player : MonoBehaviour {
     public bool lookLeft;
 
     /// <summary>
-    /// Layer indices are looked up once per instance so Knockback can toggle collisions between the
-    /// player and the enemy and turret layers.
+    /// Layer indices are looked up once per instance, in Start, so Knockback can toggle collisions
+    /// between the player and the enemy and turret layers.
     /// </summary>
-    int enemyLayer = LayerMask.NameToLayer("enemy");
-    int turretLayer = LayerMask.NameToLayer("turretshoot");
-    int playerLayer = LayerMask.NameToLayer("player");
+    int enemyLayer;
+    int turretLayer;
+    int playerLayer;
 
     public float maxSpeed = 3f;
     public float speed = 50f;
@@ -67,6 +67,9 @@ public class Player : MonoBehaviour {
     int beenHit;
 
 	void Start () {
+        enemyLayer = LayerMask.NameToLayer("enemy");
+        turretLayer = LayerMask.NameToLayer("turretshoot");
+        playerLayer = LayerMask.NameToLayer("player");
         // FallenOff is only honoured when it was set in this same scene; otherwise it is reset so
         // a new level starts with full health.
         if(PlayerPrefs.GetInt("FallenOff") == 1 && PlayerPrefs.GetInt("levelFellOff") == Application.loadedLevel)
