@@ -75,8 +75,8 @@ public class FolShoot : MonoBehaviour {
 			audio.Play ();
 			gameObject.GetComponent<Renderer>().enabled = false;
 			gameObject.GetComponent<CircleCollider2D>().enabled = false;
-			// GetComponentInChildren checks this object before its children.
-			gameObject.GetComponentInChildren<CircleCollider2D>().enabled = false;
+			foreach (CircleCollider2D cc in gameObject.GetComponentsInChildren<CircleCollider2D>())
+				cc.enabled = false;
 			if (Application.loadedLevel == 13 || Application.loadedLevel == 26) {
 				diff = PlayerPrefs.GetInt ("DiffSelect");
 				// 500 XP becomes 250 on difficulty 0 and 1000 on difficulty 2.

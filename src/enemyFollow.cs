@@ -62,7 +62,8 @@ public class enemyFollow : MonoBehaviour {
 			audio.Play ();
 			gameObject.GetComponent<Renderer>().enabled = false;
 			gameObject.GetComponent<CircleCollider2D> ().enabled = false;
-			gameObject.GetComponentInChildren<CircleCollider2D> ().enabled = false;
+			foreach (CircleCollider2D cc in gameObject.GetComponentsInChildren<CircleCollider2D> ())
+				cc.enabled = false;
 			// Level 23 also goes through the generic branch below, so level 32 and all other
 			// levels only get XP and score.
 			if (Application.loadedLevel == 10 || Application.loadedLevel == 23) {

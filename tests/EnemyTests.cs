@@ -127,6 +127,21 @@ public class EnemyTests
     }
 
     [Theory]
+    [InlineData("FolShoot")]
+    [InlineData("enemyFollow")]
+    public void DyingCircleBossTurnsOffItsChildsCircleToo(string kind)
+    {
+        var (_, p) = Scene(2);
+        MonoBehaviour boss = Foe(kind, p.transform, 5);
+        var child = Build.Add<CircleCollider2D>(Build.On(Build.Object("zone", boss.transform)), c => c.isTrigger = true);
+        Engine.Run(1);
+        SetHealth(boss, 0);
+        Engine.Run(1);
+        Assert.True(boss);
+        Assert.False(boss.GetComponent<CircleCollider2D>().enabled || child.enabled);
+    }
+
+    [Theory]
     [InlineData("Boss", 20, 300)]
     [InlineData("Boss", 5, 100)]
     [InlineData("FolShoot", 13, 2000)]
