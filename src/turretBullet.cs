@@ -17,9 +17,9 @@ public class turretBullet : MonoBehaviour {
         if (!col.isTrigger) {
             if (col.CompareTag("Player"))
             {
-                // Levels 17 and 26 are also above 14, so both 15 and 35 are applied there (50 in
-                // total). Level 14 matches no rule and deals nothing.
-                if (Application.loadedLevel > 14)
+                // Levels 17 and 26 deal 35 in place of the 15 above 14, and levels 4 and 13 deal 30
+                // in place of the 10 up to 14.
+                if ((Application.loadedLevel > 14) && (Application.loadedLevel != 17) && (Application.loadedLevel != 26))
                 {
                     col.GetComponent<Player>().Damage(15, 0, 0, 0, 0);
                 }
@@ -31,7 +31,7 @@ public class turretBullet : MonoBehaviour {
                 {
                     col.GetComponent<Player>().Damage(35, 0, 0, 0, 0);
                 }
-                if (Application.loadedLevel < 14)
+                if (Application.loadedLevel <= 14)
                 {
                     if ((Application.loadedLevel != 4) && (Application.loadedLevel != 13))
                     {

@@ -13,7 +13,7 @@ public class windBullet : MonoBehaviour {
         {
             if (col.CompareTag("Player"))
             {
-                if (Application.loadedLevel > 14)
+                if ((Application.loadedLevel > 14) && (Application.loadedLevel != 17) && (Application.loadedLevel != 26))
                 {
                     col.GetComponent<Player>().Damage(15, 0, 0, 0, 0);
                 }
@@ -25,7 +25,7 @@ public class windBullet : MonoBehaviour {
                 {
                     col.GetComponent<Player>().Damage(35, 0, 0, 0, 0);
                 }
-                if (Application.loadedLevel < 14)
+                if (Application.loadedLevel <= 14)
                 {
                     if ((Application.loadedLevel != 4) && (Application.loadedLevel != 13))
                     {

@@ -57,8 +57,8 @@ public class LevelTests
     [InlineData(2, false, 180)]   // 10 and the earth bonus
     [InlineData(4, true, 160)]    // 30 on a boss scene
     [InlineData(16, false, 170)]  // 15 after scene 14
-    [InlineData(17, true, 90)]    // 15 and 35 more, earth doubled
-    [InlineData(14, false, 200)]  // no rule for scene 14
+    [InlineData(17, true, 135)]   // 35 in place of 15, earth doubled
+    [InlineData(14, false, 180)]  // 10 up to scene 14
     public void BulletsHurtByTheSceneAndGoOnAnySolidCollider(int level, bool wind, int health)
     {
         var (_, p) = Scene(level);
