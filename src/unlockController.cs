@@ -184,13 +184,17 @@ public class unlockController : MonoBehaviour
                 }
             }
         }
-        // Runs once per component, on the first step, after the hiding above. Example: basicCount
-        // 0 in the inspector with 3 entries hidden gives -3 + 11 = 8, which reaches the half
-        // threshold of 6.
+        // Runs once per component, on the first step, after the hiding above; each scene counts
+        // only its own entries. Example: basicCount 0 in the inspector with 3 entries hidden gives
+        // -3 + 12 = 9 (the Fire Knight included), which reaches the half threshold of 6.
         if (Count == 0)
         {
-            basicCount = basicCount + 11;
-            epicCount = epicCount + 12;
+            if (Application.loadedLevel == 1) {
+                basicCount = basicCount + 12;
+            }
+            if (Application.loadedLevel == 27) {
+                epicCount = epicCount + 12;
+            }
             if (basicCount >= 6) {
                 Social.ReportProgress(EWResources.achievement_half_basic_characters, 100.0f, (bool success) =>
                 {});
