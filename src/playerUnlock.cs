@@ -38,8 +38,9 @@ public class playerUnlock : MonoBehaviour {
 			
 			for (int i=0; i < playUnlockArray.Length; i++) {
 				// The pickup is destroyed only when a new id is added; if the id is already owned,
-				// it stays but count still blocks it.
-				if(!playUnlock.Contains(mystring + ",") &&(i == playUnlockArray.Length - 1)){
+				// it stays but count still blocks it. The id is matched as a whole token, so 0 is not
+				// found inside 10.
+				if(!("," + playUnlock.Replace(".", ",")).Contains("," + mystring + ",") &&(i == playUnlockArray.Length - 1)){
 					Debug.Log ("mystring " + mystring);
 					Debug.Log ("playunlock " + playUnlock);
 					PlayerPrefs.SetString ("PlayerUnlock", playUnlock + mystring + ",");
