@@ -8,7 +8,7 @@ public class Boss : MonoBehaviour {
 	public int curHealth = 100;
 	public LayerMask enemyMask;
 	public bool lookingRight = true;
-	public float bulletSpeed = (100);
+	public float bulletSpeed = 100;
 	
 	//Private Settings
 	private int maxHealth = 100;

@@ -49,7 +49,7 @@ public class FolShoot : MonoBehaviour {
 		// Levels 13, 26 and 32 raise the starting health from 200 to 2000.
 		if (Application.loadedLevel == 13  || Application.loadedLevel == 26 || Application.loadedLevel == 32)
 		{
-			curHealth = curHealth = 2000;
+			curHealth = 2000;
 		}
 	}
 

@@ -32,7 +32,7 @@ public class enemyFollow : MonoBehaviour {
 		curHealth = maxHealth;
 		audio = GetComponent<AudioSource> ();
 		if (Application.loadedLevel == 10 || Application.loadedLevel == 23 || Application.loadedLevel == 32) {
-			curHealth = curHealth = 2000;
+			curHealth = 2000;
 		}
 	}
 	
