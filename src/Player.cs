@@ -38,7 +38,7 @@ public class Player : MonoBehaviour {
 
     public int maxHealth = 100;
     public int currentHealth;
-    int minus30;
+    int healthAfterFall;
 	Collider2D[] myColls;
     bool isGrounded;
     public float invincibleAfterHurt = 2f;
@@ -63,7 +63,7 @@ public class Player : MonoBehaviour {
     public AudioClip walkSound;
     Enemy enemy;
     public int deathCount;
-    int count11;
+    int dieCount;
     int beenHit;
 
 	void Start () {
@@ -361,7 +361,7 @@ public class Player : MonoBehaviour {
             if (PlayerPrefs.GetInt("FallenOff") == 0)
             {
                 currentHealth = maxHealth;
-                PlayerPrefs.SetInt("CurrentHealth", (maxHealth));
+                PlayerPrefs.SetInt("CurrentHealth", maxHealth);
             
             }
             count = 1;
@@ -380,18 +380,18 @@ public class Player : MonoBehaviour {
             PlayerPrefs.SetInt("levelFellOff", Application.loadedLevel);
             if (diff == 0)
             {
-                // For example, with 150 stored health on difficulty 1, minus30 is 120.
-                minus30 = (PlayerPrefs.GetInt("CurrentHealth") - 20);
+                // For example, with 150 stored health on difficulty 1, healthAfterFall is 120.
+                healthAfterFall = PlayerPrefs.GetInt("CurrentHealth") - 20;
             }
             if (diff == 1)
             {
-                minus30 = (PlayerPrefs.GetInt("CurrentHealth") - 30);
+                healthAfterFall = PlayerPrefs.GetInt("CurrentHealth") - 30;
             }
             if (diff == 2)
             {
-                minus30 = (PlayerPrefs.GetInt("CurrentHealth") - 40);
+                healthAfterFall = PlayerPrefs.GetInt("CurrentHealth") - 40;
             }
-            PlayerPrefs.SetInt("CurrentHealth", (minus30));
+            PlayerPrefs.SetInt("CurrentHealth", healthAfterFall);
             if (PlayerPrefs.GetInt("CurrentHealth") <= 0)
             {
                 PlayerPrefs.SetInt("CurrentHealth", 0);
@@ -400,7 +400,7 @@ public class Player : MonoBehaviour {
             else
             {
                 PlayerPrefs.SetInt("Xp", gm.xp);
-                PlayerPrefs.SetInt("CurrentHealth", (minus30));
+                PlayerPrefs.SetInt("CurrentHealth", healthAfterFall);
                 PlayerPrefs.SetInt("CurrentScore", gm.currentScore);
                 PlayerPrefs.SetInt("LevelReached", gm.levelReached);
                 Application.LoadLevel(Application.loadedLevel);
@@ -412,17 +412,17 @@ public class Player : MonoBehaviour {
     /// Flipping localScale.x mirrors the sprite. Input inside the ±0.1 dead zone keeps the current
     /// facing.
     /// </summary>
-    public void Animations(float horizonalInput)
+    public void Animations(float horizontalInput)
     {//called in update
         anim.SetBool("Gravity", isGrounded);
         anim.SetFloat("Speed", Mathf.Abs(rb2d.velocity.x));
 
-        if (horizonalInput < -0.1f)
+        if (horizontalInput < -0.1f)
         {
             transform.localScale = new Vector3(-1, 1, 1);
             lookLeft = true;
         }
-        if (horizonalInput > 0.1f)
+        if (horizontalInput > 0.1f)
         {
             transform.localScale = new Vector3(1, 1, 1);
             lookLeft = false;
@@ -455,28 +455,27 @@ public class Player : MonoBehaviour {
 
     }
 
-    public void StartMoving(float horizonalInput)
+    public void StartMoving(float horizontalInput)
     {
-        hInput = horizonalInput;
+        hInput = horizontalInput;
 
     }
     /// <summary>
     /// When gravity is true, horizontal speed is damped to 75% each frame before force is added.
     /// Horizontal speed is then clamped to ±maxSpeed.
     /// </summary>
-    public void Move(float horizonalInput)
+    public void Move(float horizontalInput)
     {//called in update
         Vector3 easeVelocity = rb2d.velocity;
         easeVelocity.y = rb2d.velocity.y;
         easeVelocity.z = 0.0f;
         easeVelocity.x *= 0.75f;
 
-        float h = horizonalInput;
         if (gravity)
         {
             rb2d.velocity = easeVelocity;
         }
-        rb2d.AddForce(Vector2.right * speed * h);
+        rb2d.AddForce(Vector2.right * speed * horizontalInput);
         if (rb2d.velocity.x > maxSpeed)
         {
             rb2d.velocity = new Vector2(maxSpeed, rb2d.velocity.y);
@@ -516,7 +515,7 @@ public class Player : MonoBehaviour {
     }
 
     /// <summary>
-    /// Health is clamped to 0..maxHealth. count11 stops Die from running more than once when
+    /// Health is clamped to 0..maxHealth. dieCount stops Die from running more than once when
     /// several hits land after death.
     /// </summary>
     public void Hurt()
@@ -528,13 +527,13 @@ public class Player : MonoBehaviour {
         if (currentHealth <= 0)
         {
             currentHealth = 0;
-            if (count11 == 0)
+            if (dieCount == 0)
             {
 
                 beenHit = PlayerPrefs.GetInt("BeenHit") + 1;
                 PlayerPrefs.SetInt("BeenHit", beenHit);
                 Die();
-                count11 = count11 + 1;
+                dieCount = dieCount + 1;
             }
             // die
             return;
@@ -680,7 +679,7 @@ public class Player : MonoBehaviour {
         }
         
         Hurt();
-        PlayerPrefs.SetInt("CurrentHealth", (currentHealth));
+        PlayerPrefs.SetInt("CurrentHealth", currentHealth);
     }
 
 
