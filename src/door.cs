@@ -21,13 +21,13 @@ public class door : MonoBehaviour {
     {
         if (col.CompareTag("Player"))
         {
-            StartCoroutine("Example");
+            StartCoroutine("SaveAndLoad");
         }
     }
     /// <summary>
     /// After a 0.3 s delay, progress including current health is saved, then LevelToLoad is loaded.
     /// </summary>
-    IEnumerator Example()
+    IEnumerator SaveAndLoad()
     {
         yield return new WaitForSeconds(0.3f);
         SaveXP();

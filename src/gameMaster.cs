@@ -26,7 +26,7 @@ public class gameMaster : MonoBehaviour {
 	public Player player;
 	public int lastBosses;
 	public GameObject portal;
-	int count4;
+	int completionCount;
 	int diff;
 
 	string[] playUnlockArray;  
@@ -193,7 +193,7 @@ public class gameMaster : MonoBehaviour {
 								if (rnd == 21) {
 										charName = "Water Mage";
 								}
-								StartCoroutine ("Example");
+								StartCoroutine ("ShowUnlock");
 						}
 				if (PlayerPrefs.GetInt ("LevelReached") >= 25 && PlayerPrefs.GetInt ("LevelReached") <= 30 && count == 0) {
 					playUnlock = PlayerPrefs.GetString ("PlayerUnlock");
@@ -248,12 +248,12 @@ public class gameMaster : MonoBehaviour {
 					if (rnd == 33) {
 						charName = "Epic Water Mage";
 					}
-					StartCoroutine ("Example");
+					StartCoroutine ("ShowUnlock");
 				}
 
-				// Runs even after Example has already shown and reset the level in the same Start.
+				// Runs even after ShowUnlock has already shown and reset the level in the same Start.
 				if(PlayerPrefs.GetInt("LevelReached") != 0){
-						StartCoroutine("Example2");
+						StartCoroutine("ShowLevelReached");
 				}
 
 		}
@@ -263,7 +263,7 @@ public class gameMaster : MonoBehaviour {
 	/// Shows the unlock message for 10 s, reports the level, and resets LevelReached to 0 so it is
 	/// not reported again.
 	/// </summary>
-	IEnumerator Example () {
+	IEnumerator ShowUnlock () {
 
 		InputText.text = "You Reached Level "+PlayerPrefs.GetInt("LevelReached")+" And Unlocked The "+charName;
 		Social.ReportScore (PlayerPrefs.GetInt ("LevelReached"), "LEADERBOARD_ID_4", (bool success) => {});
@@ -272,7 +272,7 @@ public class gameMaster : MonoBehaviour {
 		InputText.text = string.Empty;
 	}
 	
-	IEnumerator Example2 () {
+	IEnumerator ShowLevelReached () {
 		
 		InputText.text = "You Reached Level "+PlayerPrefs.GetInt("LevelReached");
 		Social.ReportScore (PlayerPrefs.GetInt ("LevelReached"), "LEADERBOARD_ID_4", (bool success) => {});
@@ -291,9 +291,9 @@ public class gameMaster : MonoBehaviour {
 		if (Application.loadedLevel == 1 || Application.loadedLevel == 27) {
 			HScore.text = string.Empty + highScore;
 		}
-		// count4 makes the completion rewards, saves and portal happen once, when the fourth boss
-		// of level 32 dies.
-		if(Application.loadedLevel == 32 && lastBosses == 4 && count4 == 0){
+		// completionCount makes the completion rewards, saves and portal happen once, when the
+		// fourth boss of level 32 dies.
+		if(Application.loadedLevel == 32 && lastBosses == 4 && completionCount == 0){
 			InputText.text = "Congratulations!!! You Beat the Elements!";
 			// Higher difficulties also grant every lower difficulty's achievement.
 			if(diff == 0){
@@ -334,7 +334,7 @@ public class gameMaster : MonoBehaviour {
 			PlayerPrefs.SetInt ("LevelReached", levelReached);
 			Social.ReportScore (PlayerPrefs.GetInt ("LevelReached"), "LEADERBOARD_ID_4", (bool success) => {});
 			Instantiate (portal,new Vector3(-12.38f, -4.963606f, 0), Quaternion.identity);
-			count4++;
+			completionCount++;
 		}
 		if (Input.GetKeyDown (KeyCode.Escape)) {
 			Application.Quit ();
