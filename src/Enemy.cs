@@ -48,9 +48,9 @@ public class Enemy : MonoBehaviour {
 
 		// IgnoreLayerCollision is global, so no object on the enemy layer collides with
 		// turretshoot objects.
-		int bullet = LayerMask.NameToLayer ("turretshoot");
-		int enB = LayerMask.NameToLayer ("enemy");
-		Physics2D.IgnoreLayerCollision (enB, bullet);
+		int turretLayer = LayerMask.NameToLayer ("turretshoot");
+		int enemyLayer = LayerMask.NameToLayer ("enemy");
+		Physics2D.IgnoreLayerCollision (enemyLayer, turretLayer);
 	}
 
 	void  FixedUpdate ()

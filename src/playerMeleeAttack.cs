@@ -8,7 +8,7 @@ public class playerMeleeAttack : MonoBehaviour {
     public Collider2D attackTrigger;
     Animator anim;
     Player player;
-    float trueorfalse;
+    float attackInput;
     public float buttonInput;
     public Transform firePoint;
     public GameObject fireball;
@@ -182,24 +182,24 @@ public class playerMeleeAttack : MonoBehaviour {
     }
 
     /// <summary>
-    /// trueorfalse holds the last input value passed to startAttack; a value of 1 keeps starting
+    /// attackInput holds the last input value passed to startAttack; a value of 1 keeps starting
     /// attacks again after each cooldown.
     /// </summary>
     void Update()
     {
-        Attaack(trueorfalse);
+        Attaack(attackInput);
     }
 
     public void startAttack(float buttonInput)
     {
-        trueorfalse = buttonInput;
+        attackInput = buttonInput;
     }
 
     public void Attaack(float buttonInput)
     {
         // Each attack opens the melee trigger for attackCD (0.3 s) and plays the sound. Ranged
         // classes close the trigger at once and spawn a projectile at firePoint.
-        if (trueorfalse == 1 && !attacking)
+        if (attackInput == 1 && !attacking)
 
         {
             player.buttenPressed = true;

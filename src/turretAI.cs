@@ -40,7 +40,7 @@ public class turretAI : MonoBehaviour {
     public AudioClip deathSound;
     private int diff;
     private int XPAwarded = 100;
-    private int XPAwarded2 = 400;
+    private int bossXPAwarded = 400;
 
     // Use this for initialization
     void Start()
@@ -125,14 +125,14 @@ public class turretAI : MonoBehaviour {
                         }
                         if (diff == 0)
                         {
-                            XPAwarded2 = XPAwarded2 / 2;
+                            bossXPAwarded = bossXPAwarded / 2;
                         }
                         if (diff == 2)
                         {
-                            XPAwarded2 = XPAwarded2 * 2;
+                            bossXPAwarded = bossXPAwarded * 2;
                         }
-                        gm.xp += XPAwarded2;
-                        gm.currentScore += XPAwarded2;
+                        gm.xp += bossXPAwarded;
+                        gm.currentScore += bossXPAwarded;
                         Instantiate(portal, new Vector3(-18.8f, -5.54f, 0f), Quaternion.identity);
                         gameObject.GetComponent<Renderer>().enabled = false;
                         gameObject.GetComponentInChildren<BoxCollider2D>().enabled = false;
