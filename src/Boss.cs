@@ -106,7 +106,7 @@ public class Boss : MonoBehaviour {
 			audio.Play ();
 			gameObject.GetComponent<Renderer>().enabled = false;
 			gameObject.GetComponentInChildren<BoxCollider2D>().enabled = false;
-			Component[] halfcol = gameObject.GetComponentsInChildren<PolygonCollider2D>();
+			PolygonCollider2D[] halfcol = gameObject.GetComponentsInChildren<PolygonCollider2D>();
 			foreach (PolygonCollider2D hc in halfcol)
 				hc.enabled = false;
 			if (Application.loadedLevel == 7 || Application.loadedLevel == 20) {

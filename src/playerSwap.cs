@@ -27,7 +27,7 @@ public class playerSwap : MonoBehaviour {
 			PlayerPrefs.SetInt("PlayerSelect", guildMember);
 			player.buttenPressed = false;
 			Application.LoadLevel(1);
-		} else {;}
+		}
 		
 	}
 	
